@@ -1,0 +1,24 @@
+using System;
+using System.Collections;
+using UnityEngine;
+
+[Serializable]
+public class nexcodmenud : MonoBehaviour
+{
+	public GameObject loading;
+	public GameObject cybevik;
+	public IEnumerator Start()
+	{
+		// Shows cybevik for 3 seconds, then loading for 10, so the main menu opens 13 seconds
+		// after start.
+		this.loading.SetActive(false);
+		this.cybevik.SetActive(true);
+		yield return new WaitForSeconds(3f);
+		this.loading.SetActive(true);
+		this.cybevik.SetActive(false);
+		yield return new WaitForSeconds(10f);
+		Application.LoadLevel("menuscene1");
+		yield break;
+	}
+	
+}
