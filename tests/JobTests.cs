@@ -24,6 +24,17 @@ public class JobTests : IDisposable
 	}
 
 	static bool Shown(string name) => GameObject.Find(name) != null;
+	static T Get<T>(string name) => GameObject.Find(name).GetComponent<T>();
+	static bool Playing(string clip) => Get<Animation>("cycle1")[clip].enabled;
+
+	/// <summary>A level at the menu's 1280x800, just after GO.</summary>
+	static Androidtouch2 Ride(string level = "level 1")
+	{
+		Screen.SetResolution(1280, 800, true);
+		Engine.Load(level);
+		Run("wait 6.1");
+		return Get<Androidtouch2>("cycle1");
+	}
 
 	[Fact]
 	public void J1_IntroShowsLogoThenLoadingThenOpensMenuAt13s()
@@ -40,5 +51,149 @@ public class JobTests : IDisposable
 		Run("wait 0.1");
 		Assert.Equal("menuscene1", Application.loadedLevelName);
 		Assert.True(Shown("play"));
+	}
+
+	[Fact]
+	public void J9_RiderIsPushedThenRidesAndTurnsUnderTouches()
+	{
+		var rider = Ride();
+		var body = Get<Rigidbody>("cycle1");
+		Run("wait 3");
+		var pushed = body.velocity.z;
+		Assert.True(pushed > 0);
+		Run("wait 1.2");
+		Assert.True(body.velocity.z > pushed);
+		pushed = body.velocity.z;
+		Run("wait 1");
+		Assert.Equal(pushed, body.velocity.z);
+
+		Run("touch moved forward 1.98");
+		Assert.True(Playing("pendle"));
+		Assert.Equal(99, rider.speed);
+		Assert.True(body.velocity.z > pushed);
+		Assert.Equal(1, Get<Animation>("cycle1")["pendle"].speed);
+		Run("touch moved forward");
+		Assert.Equal(2, Get<Animation>("cycle1")["pendle"].speed);
+		Run("touch ended forward");
+		Assert.True(Playing("idle"));
+		Assert.Equal(0, rider.speed);
+
+		Run("touch moved left 0.1");
+		Assert.True(Playing("left"));
+		Assert.Equal(-10, rider.transform.eulerAngles.y);
+		Run("touch moved right 0.2");
+		Assert.True(Playing("right"));
+		Assert.Equal(10, rider.transform.eulerAngles.y);
+	}
+
+	static readonly string[] stunts = { "cyclone", "newhand", "backanim", "setstand", "wheely" };
+
+	[Fact]
+	public void J10_StuntInTheAirScoresUntilLandingThenFalls()
+	{
+		var rider = Ride();
+		Run("send cycle1 OnCollisionExit m2", "touch began stunt", "wait 1");
+		Assert.Contains(stunts, Playing);
+		Assert.True(Shown("camera2"));
+		Assert.False(Shown("camera1"));
+		Assert.Equal(1000, rider.Score);
+		Assert.Equal("Score: 1000", Get<GUIText>("ScoreGUI").text);
+
+		Run("send cycle1 OnCollisionStay m2", "wait 1");
+		Assert.Equal(1000, rider.Score);
+		Assert.True(Playing("fall"));
+		Assert.Contains("GAMEOVER", log.ToString());
+	}
+
+	[Fact]
+	public void StuntOnTheGroundDoesNothingAndLandingWithoutStuntDoesNotFall()
+	{
+		var rider = Ride();
+		Run("touch began stunt", "wait 1");
+		Assert.True(Playing("idle"));
+		Assert.Equal(0, rider.Score);
+		Assert.True(Shown("camera1"));
+
+		Run("send cycle1 OnCollisionExit m2", "send cycle1 OnCollisionStay m2");
+		Assert.False(Playing("fall"));
+		Assert.DoesNotContain("GAMEOVER", log.ToString());
+	}
+
+	[Fact]
+	public void J11_BoosterShowsFrom1000PointsAndCostsThem()
+	{
+		var rider = Ride();
+		Run("send cycle1 OnCollisionExit m2", "touch began stunt", "wait 0.9");
+		Assert.False(Get<GUITexture>("booster").enabled);
+		Run("wait 0.1", "send cycle1 OnCollisionStay m2");
+		Assert.True(Get<GUITexture>("booster").enabled);
+
+		Run("wait 2");
+		var speed = Get<Rigidbody>("cycle1").velocity.z;
+		Run("touch began booster");
+		Assert.Equal(0, rider.Score);
+		Assert.False(Get<GUITexture>("booster").enabled);
+		Assert.True(rider.booster);
+		Assert.True(Get<Rigidbody>("cycle1").velocity.z > speed);
+		Run("wait 1.9");
+		Assert.True(rider.booster);
+		Run("wait 0.2");
+		Assert.False(rider.booster);
+	}
+
+	[Fact]
+	public void J12_BeatenHighScoreIsSavedAndShownAtTheNextStartAndRun()
+	{
+		Ride();
+		Run("send cycle1 OnCollisionExit m2", "touch began stunt", "wait 1", "send cycle1 OnCollisionStay m2");
+		Assert.Equal(1000, PlayerPrefs.GetInt("HighScore", 0));
+
+		Ride();
+		Assert.Contains("Box High Score : 1000", GUI.drawn);
+		var nextRun = PlayerPrefs.path + ".next";
+		File.Copy(PlayerPrefs.path, nextRun);
+		PlayerPrefs.path = nextRun;
+		Ride();
+		Assert.Contains("Box High Score : 1000", GUI.drawn);
+		File.Delete(nextRun);
+	}
+
+	[Fact]
+	public void J13_RidersPauseMenuStopsTimeAndSetsVolume()
+	{
+		var rider = Ride();
+		Run("click 1210 70", "wait 1");
+		Assert.Equal(0, Time.timeScale);
+		Assert.Equal(0, AudioListener.volume);
+		Assert.False(Get<GUITexture>("forward").enabled);
+		Assert.Contains("Button resume", GUI.drawn);
+		var time = Time.time;
+
+		Run("click 640 570", "wait 1");
+		Assert.Equal(time, Time.time);
+		Assert.Equal(0.8f, rider.volume);
+		Assert.Contains("Label volume", GUI.drawn);
+		Run("click 740 600");
+		Assert.Equal(0.75f, rider.volume, 3);
+		Run("click 640 690", "click 640 450", "wait 0.1");
+		Assert.Equal(1, Time.timeScale);
+		Assert.Equal(3.75f, AudioListener.volume, 3);
+		Assert.True(Get<GUITexture>("forward").enabled);
+
+		Run("click 1210 70", "click 640 690");
+		Assert.Equal("menuscene1", Application.loadedLevelName);
+		Assert.Equal(1, Time.timeScale);
+	}
+
+	[Fact]
+	public void J14_TooLongInTheAirReloadsTheLevel()
+	{
+		Ride("level 3");
+		Run("send cycle1 OnCollisionExit m2", "wait 39.9");
+		Assert.True(Shown("cycle1"));
+		Run("wait 0.2");
+		Assert.Equal("level 3", Application.loadedLevelName);
+		Assert.False(Shown("cycle1"));
+		Assert.Equal(2, log.ToString().Split("Loaded level level 3").Length - 1);
 	}
 }
