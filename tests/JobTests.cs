@@ -196,4 +196,98 @@ public class JobTests : IDisposable
 		Assert.False(Shown("cycle1"));
 		Assert.Equal(2, log.ToString().Split("Loaded level level 3").Length - 1);
 	}
+
+	[Fact]
+	public void J2_MenuPlayOpensLevelSelectAndQuitEnds()
+	{
+		Engine.Load("menuscene1");
+		Run("tap play");
+		Assert.Equal("selectlevel", Application.loadedLevelName);
+		Engine.Load("menuscene1");
+		Run("tap quit");
+		Assert.True(Engine.quit);
+	}
+
+	[Fact]
+	public void J3_MenuListsResolutionsAndSetsTheFirstFullScreen()
+	{
+		Engine.Load("menuscene1");
+		Run("wait 0.02");
+		Assert.Contains("1280x800\n800x480", log.ToString().Replace("\r", ""));
+		Assert.Equal((1280, 800, true), (Screen.width, Screen.height, Screen.fullScreen));
+	}
+
+	[Fact]
+	public void J4_MenuCameraCirclesTheBike()
+	{
+		Engine.Load("menuscene1");
+		Run("wait 0.02");
+		var camera = GameObject.Find("camera").transform;
+		Assert.Equal(0, camera.eulerAngles.y);
+		Assert.Equal(0.6f, camera.position.x, 3);
+		Run("wait 1");
+		var flat = new Vector3(camera.position.x, 0, camera.position.z);
+		Assert.InRange(Vector3.Distance(flat, Vector3.zero), 10, 11);
+		Assert.True(camera.position.z > 0);
+	}
+
+	static lveee Pages(params string[] clicks)
+	{
+		Screen.SetResolution(1280, 800, true);
+		Engine.Load("selectlevel");
+		var pages = Get<lveee>("levels");
+		Run(clicks);
+		return pages;
+	}
+
+	[Fact]
+	public void J5_LevelPagesLoadTheirLevels()
+	{
+		Pages("click 640 360");
+		Assert.Equal("level 2", Application.loadedLevelName);
+		Assert.Equal(1, Pages("click 1190 450").slide);
+		Run("click 640 360");
+		Assert.Equal("level 1", Application.loadedLevelName);
+		Pages("click 1190 450", "click 1190 450", "click 640 360");
+		Assert.Equal("level 3", Application.loadedLevelName);
+	}
+
+	[Fact]
+	public void LevelArrowsStopAtBothEnds()
+	{
+		Assert.Equal(0, Pages("click 100 450", "click 100 450", "wait 0.02").slide);
+		var clicks = new string[9];
+		Array.Fill(clicks, "click 1190 450");
+		clicks[8] = "wait 0.02";
+		Assert.Equal(5, Pages(clicks).slide);
+		Run("click 640 360");
+		Assert.Equal("level 6", Application.loadedLevelName);
+	}
+
+	[Fact]
+	public void J18_PauseMenuStopsTimeAndSetsVolume()
+	{
+		Screen.SetResolution(1280, 800, true);
+		Engine.Load("levelnextload3");
+		var menu = Get<pause1>("next");
+		Run("click 10 790", "click 640 450");
+		Assert.False(menu.showmenu);
+		Assert.Equal(1, Time.timeScale);
+
+		Run("click 1190 90", "wait 15");
+		Assert.Equal(0, Time.timeScale);
+		Assert.Equal("levelnextload3", Application.loadedLevelName);
+		Run("click 640 570", "wait 0.02");
+		Assert.Contains("Label Volume", GUI.drawn);
+		Assert.Equal(0.8f, menu.volume);
+		Run("click 740 600");
+		Assert.Equal(0.75f, AudioListener.volume, 3);
+		Run("click 640 690", "click 640 450");
+		Assert.Equal(1, Time.timeScale);
+		Assert.False(menu.showmenu);
+
+		Run("click 1190 90", "click 640 690");
+		Assert.Equal("menuscene1", Application.loadedLevelName);
+		Assert.Equal(1, Time.timeScale);
+	}
 }
