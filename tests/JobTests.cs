@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Linq;
 using UnityEngine;
 using Xunit;
 
@@ -289,5 +290,97 @@ public class JobTests : IDisposable
 		Run("click 1190 90", "click 640 690");
 		Assert.Equal("menuscene1", Application.loadedLevelName);
 		Assert.Equal(1, Time.timeScale);
+	}
+
+	/// <summary>The one of NAMES that shows, or null; fails when more than one does.</summary>
+	static string Showing<T>(params string[] names) where T : Behaviour =>
+		Array.FindAll(names, n => Get<T>(n).enabled).SingleOrDefault();
+
+	[Fact]
+	public void J6_CountdownThenGoWakesRiderAndEnemies()
+	{
+		Engine.Load("level 1");
+		string[] countdown = { "start3", "start2", "start1", "startgo" };
+		Run("wait 1.9");
+		Assert.Equal("start3", Showing<GUITexture>(countdown));
+		Assert.False(Shown("cycle1") || Shown("e1") || Shown("e5"));
+		Assert.True(Shown("camera2"));
+		Run("wait 0.2");
+		Assert.Equal("start2", Showing<GUITexture>(countdown));
+		Run("wait 2");
+		Assert.Equal("start1", Showing<GUITexture>(countdown));
+		Assert.False(Shown("cycle1"));
+		Run("wait 2");
+		Assert.Equal("startgo", Showing<GUITexture>(countdown));
+		Assert.True(Shown("cycle1") && Shown("e1") && Shown("e5"));
+		Run("wait 0.5");
+		Assert.Null(Showing<GUITexture>(countdown));
+		Assert.False(Shown("camera2"));
+	}
+
+	[Fact]
+	public void J7_MessagesFollowOneAnother()
+	{
+		Engine.Load("level 1");
+		string[] texts = { "enjoy", "tough", "next" };
+		Run("wait 0.9");
+		Assert.Null(Showing<GUIText>(texts));
+		Run("wait 0.2");
+		Assert.Equal("enjoy", Showing<GUIText>(texts));
+		Run("wait 2.8");
+		Assert.Equal("enjoy", Showing<GUIText>(texts));
+		Run("wait 0.2");
+		Assert.Equal("tough", Showing<GUIText>(texts));
+		Run("wait 3");
+		Assert.Equal("next", Showing<GUIText>(texts));
+		Run("wait 5");
+		Assert.Equal("next", Showing<GUIText>(texts));
+	}
+
+	[Fact]
+	public void J8_EnemiesFollowTheRider()
+	{
+		Ride();
+		GameObject.Find("cycle1").transform.position = new Vector3(3, 0, 40);
+		Run("wait 0.02");
+		var enemy = GameObject.Find("e2");
+		Assert.Equal(40, enemy.GetComponent<NavMeshAgent>().destination.z);
+		Assert.Equal(3, enemy.GetComponent<NavMeshAgent>().destination.x);
+		var finish = GameObject.Find("finish").transform.position;
+		Assert.Equal(Vector3.Distance(finish, enemy.transform.position), enemy.GetComponent<waypoint1>().dist);
+	}
+
+	[Fact]
+	public void J15_FinishLoadsTheNextStageOnlyForTheRider()
+	{
+		Ride();
+		Run("send finish OnTriggerEnter e1");
+		Assert.Equal("level 1", Application.loadedLevelName);
+		Run("send finish OnTriggerEnter cycle1");
+		Assert.Equal("levelnextload3", Application.loadedLevelName);
+	}
+
+	[Fact]
+	public void J16_RespawnPointsMoveOnlyWhenThePlayerLeaves()
+	{
+		Ride();
+		foreach (var point in new[] { "respawn1", "respawn2" })
+		{
+			var at = GameObject.Find(point).transform;
+			Run($"send {point} OnTriggerExit e1");
+			Assert.Equal(new Vector3(0, 0, at.position.z), at.position);
+			Run($"send {point} OnTriggerExit cycle1");
+			Assert.Equal(new Vector3(-22870.7f, -171.0211f, -38759.34f), at.position);
+		}
+	}
+
+	[Fact]
+	public void J17_NextLevelIsPickedAfter14s()
+	{
+		Engine.Load("levelnextload3");
+		Run("wait 13.9");
+		Assert.Equal("levelnextload3", Application.loadedLevelName);
+		Run("wait 0.2");
+		Assert.Matches("^level [1-6]$", Application.loadedLevelName);
 	}
 }
