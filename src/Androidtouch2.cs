@@ -80,16 +80,17 @@ public class Androidtouch2 : MonoBehaviour  {
 				// restored here directly; FixedUpdate then re-enables the touch buttons on its
 				// next step.
 				Time.timeScale=1;
-				AudioListener.volume=volume/0.2f;
+				AudioListener.volume=volume;
 				showmenu=false;
 				band=false;
 			}
 			if(GUI.Button(new Rect(220,260,200,50),options))
 				optionmenu=true;
 			if(GUI.Button(new Rect(220,320,200,50),mainmenu)){
-				// The time scale carries over into the next scene, so it is reset before loading
-				// to keep the menu scene from starting frozen.
+				// The time scale and the paused volume carry over into the next scene, so they are
+				// reset before loading to keep the menu scene from starting frozen and silent.
 				Time.timeScale=1;
+				AudioListener.volume=volume;
 				Application.LoadLevel("menuscene1");
 			}
 		}
@@ -99,7 +100,7 @@ public class Androidtouch2 : MonoBehaviour  {
 			showmenu=false;
 			GUI.Label(new Rect(275,240,200,50),volumes);
 			volume=GUI.HorizontalSlider(new Rect(220,280,200,30),volume,0,1);
-			AudioListener.volume=volume/0.2f;
+			AudioListener.volume=volume;
 			if(GUI.Button(new Rect(220,320,200,50),back)){
 				optionmenu=false;
 				showmenu=true;
@@ -187,7 +188,7 @@ public class Androidtouch2 : MonoBehaviour  {
 		if(isStartingRun==true)
 			GetComponent<Rigidbody>().AddRelativeForce(0,0, 200);
 		Application.targetFrameRate=50;
-		if(Score>highscore){
+		if(Score>PlayerPrefs.GetInt(highscorekey,0)){
 			PlayerPrefs.SetInt(highscorekey,(int)Score);
 			PlayerPrefs.Save();
 		}

@@ -146,16 +146,18 @@ public class JobTests : IDisposable
 	public void J12_BeatenHighScoreIsSavedAndShownAtTheNextStartAndRun()
 	{
 		Ride();
-		Run("send cycle1 OnCollisionExit m2", "touch began stunt", "wait 1", "send cycle1 OnCollisionStay m2");
-		Assert.Equal(1000, PlayerPrefs.GetInt("HighScore", 0));
+		Run("send cycle1 OnCollisionExit m2", "touch began stunt", "wait 1.02", "send cycle1 OnCollisionStay m2");
+		Assert.Equal(1020, PlayerPrefs.GetInt("HighScore", 0));
+		Run("touch began booster", "wait 0.1");
+		Assert.Equal(1020, PlayerPrefs.GetInt("HighScore", 0));
 
 		Ride();
-		Assert.Contains("Box High Score : 1000", GUI.drawn);
+		Assert.Contains("Box High Score : 1020", GUI.drawn);
 		var nextRun = PlayerPrefs.path + ".next";
 		File.Copy(PlayerPrefs.path, nextRun);
 		PlayerPrefs.path = nextRun;
 		Ride();
-		Assert.Contains("Box High Score : 1000", GUI.drawn);
+		Assert.Contains("Box High Score : 1020", GUI.drawn);
 		File.Delete(nextRun);
 	}
 
@@ -176,14 +178,16 @@ public class JobTests : IDisposable
 		Assert.Contains("Label volume", GUI.drawn);
 		Run("click 740 600");
 		Assert.Equal(0.75f, rider.volume, 3);
+		Assert.Equal(0.75f, AudioListener.volume, 3);
 		Run("click 640 690", "click 640 450", "wait 0.1");
 		Assert.Equal(1, Time.timeScale);
-		Assert.Equal(3.75f, AudioListener.volume, 3);
+		Assert.Equal(0.75f, AudioListener.volume, 3);
 		Assert.True(Get<GUITexture>("forward").enabled);
 
 		Run("click 1210 70", "click 640 690");
 		Assert.Equal("menuscene1", Application.loadedLevelName);
 		Assert.Equal(1, Time.timeScale);
+		Assert.Equal(0.75f, AudioListener.volume, 3);
 	}
 
 	[Fact]
