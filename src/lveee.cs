@@ -8,8 +8,8 @@ using UnityEngine;
 [Serializable]
 public class lveee : MonoBehaviour
 {
-	public float originalWidth;
-	public float originalHeight;
+	public float originalWidth = 640f;
+	public float originalHeight = 400f;
 	private Vector3 scale;
 	public GUISkin mySkin;
 	public Texture2D level1;
@@ -19,18 +19,12 @@ public class lveee : MonoBehaviour
 	public Texture2D level5;
 	public Texture2D level6;
 	public int slide;
-	public lveee()
-	{
-		originalWidth = 640f;
-		originalHeight = 400f;
-	}
-	
 	public void OnGUI()
 	{
 		GUI.skin = mySkin;
 		// At 1280x800 the scale is (2, 2), so the 70x50 arrow buttons draw as 140x100 pixels.
-		scale.x = (float)Screen.width / originalWidth;
-		scale.y = (float)Screen.height / originalHeight;
+		scale.x = Screen.width / originalWidth;
+		scale.y = Screen.height / originalHeight;
 		scale.z = 1;
 		// The previous matrix is kept so it can be restored once drawing finishes.
 		Matrix4x4 matrix = GUI.matrix;
@@ -45,37 +39,37 @@ public class lveee : MonoBehaviour
 		{
 			slide = 0;
 		}
-		if (GUI.Button(new Rect((float)560, (float)200, (float)70, (float)50), ">"))
+		if (GUI.Button(new Rect(560, 200, 70, 50), ">"))
 		{
 			slide++;
 		}
-		if (GUI.Button(new Rect((float)15, (float)200, (float)70, (float)50), "<"))
+		if (GUI.Button(new Rect(15, 200, 70, 50), "<"))
 		{
 			slide--;
 		}
 		// Only the button for the current page is drawn and clicked; page 0 opens "level 2" and
 		// page 1 opens "level 1".
-		if (slide == 0 && GUI.Button(new Rect((float)100, (float)30, (float)440, (float)300), this.level1))
+		if (slide == 0 && GUI.Button(new Rect(100, 30, 440, 300), level1))
 		{
 			Application.LoadLevel("level 2");
 		}
-		if (slide == 1 && GUI.Button(new Rect((float)100, (float)30, (float)440, (float)300), this.level2))
+		if (slide == 1 && GUI.Button(new Rect(100, 30, 440, 300), level2))
 		{
 			Application.LoadLevel("level 1");
 		}
-		if (slide == 2 && GUI.Button(new Rect((float)100, (float)30, (float)440, (float)300), this.level3))
+		if (slide == 2 && GUI.Button(new Rect(100, 30, 440, 300), level3))
 		{
 			Application.LoadLevel("level 3");
 		}
-		if (slide == 3 && GUI.Button(new Rect((float)100, (float)30, (float)440, (float)300), this.level4))
+		if (slide == 3 && GUI.Button(new Rect(100, 30, 440, 300), level4))
 		{
 			Application.LoadLevel("level 4");
 		}
-		if (slide == 4 && GUI.Button(new Rect((float)100, (float)30, (float)440, (float)300), this.level5))
+		if (slide == 4 && GUI.Button(new Rect(100, 30, 440, 300), level5))
 		{
 			Application.LoadLevel("level 5");
 		}
-		if (slide == 5 && GUI.Button(new Rect((float)100, (float)30, (float)440, (float)300), this.level6))
+		if (slide == 5 && GUI.Button(new Rect(100, 30, 440, 300), level6))
 		{
 			Application.LoadLevel("level 6");
 		}

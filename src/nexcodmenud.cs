@@ -11,11 +11,11 @@ public class nexcodmenud : MonoBehaviour
 	{
 		// Shows cybevik for 3 seconds, then loading for 10, so the main menu opens 13 seconds
 		// after start.
-		this.loading.SetActive(false);
-		this.cybevik.SetActive(true);
+		loading.SetActive(false);
+		cybevik.SetActive(true);
 		yield return new WaitForSeconds(3f);
-		this.loading.SetActive(true);
-		this.cybevik.SetActive(false);
+		loading.SetActive(true);
+		cybevik.SetActive(false);
 		yield return new WaitForSeconds(10f);
 		Application.LoadLevel("menuscene1");
 		yield break;
