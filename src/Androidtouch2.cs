@@ -215,7 +215,7 @@ public class Androidtouch2 : MonoBehaviour  {
 		{
 			// This adds 20 per Update. With the 50 fps target that is about 1000 points a second,
 			// which is one booster's price.
-			Score=Score+=20;
+			Score+=20;
 			ScoreGUI.text="Score: "+Score.ToString();
 		}
 		if(Score>=1000)
@@ -239,7 +239,7 @@ public class Androidtouch2 : MonoBehaviour  {
 				GetComponent<Rigidbody>().AddRelativeForce(0,0, 270);
 				if(turn==false)
 				GetComponent<Animation>().Play("pendle");
-				speed=speed+=1;
+				speed+=1;
 				if(speed>=100)
 				{
 					speedBoostReady=true;
@@ -276,7 +276,7 @@ public class Androidtouch2 : MonoBehaviour  {
 		 	if(touch.phase==TouchPhase.Ended&&forwardgui.HitTest(touch.position)) 
 		 	{
 		 		random=0;
-		 		speed=speed-=1;
+		 		speed-=1;
 		 		speedBoostReady=false;
 		 		speed=0;
 		 		GetComponent<Animation>().Play("idle");
@@ -284,7 +284,7 @@ public class Androidtouch2 : MonoBehaviour  {
 			if(touch.phase==TouchPhase.Canceled&&forwardgui.HitTest(touch.position)) 
 		 	{
 		 	random=0;
-		 		speed=speed-=1;
+		 		speed-=1;
 		 		speedBoostReady=false;
 		 		speed=0;
 		 		GetComponent<Animation>().Play("idle");

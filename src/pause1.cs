@@ -53,7 +53,7 @@ public class pause1 : MonoBehaviour
 			GUI.Label(new Rect(290, 240, 200, 50),"Volume");
 			volume = GUI.HorizontalSlider(new Rect(220, 280, 200, 30),volume,0,1);
 
-			AudioListener.volume = volume/1;
+			AudioListener.volume = volume;
 			if(GUI.Button (new Rect(220, 320, 200, 50), back))
 			{
 				showmenu = true;
