@@ -121,7 +121,7 @@ public class Androidtouch2 : MonoBehaviour  {
 		yield return new WaitForSeconds(4);
 		isStartingRun=false;
 	}
-	IEnumerator Custom()
+	IEnumerator EndBoostsAfterDelay()
 	{	
 		if(booster==true)
 		{
@@ -204,12 +204,12 @@ public class Androidtouch2 : MonoBehaviour  {
 		if(booster==true)
 		{
 			GetComponent<Rigidbody>().AddRelativeForce(0,0, 320);
-			StartCoroutine(Custom());
+			StartCoroutine(EndBoostsAfterDelay());
 		}
 		if(stuntrun==true)
 		{
 			GetComponent<Rigidbody>().AddRelativeForce(0,0, 120);
-			StartCoroutine(Custom());
+			StartCoroutine(EndBoostsAfterDelay());
 		}	
 		if(scoreboard==true)
 		{
