@@ -11,8 +11,8 @@ public class waypoint1 : MonoBehaviour
 
 	void Start () 
 	{
-		nav = GetComponent (typeof(NavMeshAgent)) as NavMeshAgent;
-		animator = (Animator)GetComponent ("Animator");
+		nav = GetComponent<NavMeshAgent> ();
+		animator = GetComponent<Animator> ();
 	}
 
 	/// <summary>

@@ -89,8 +89,6 @@ namespace UnityEngine
 		}
 
 		public T GetComponent<T>() => components.OfType<T>().FirstOrDefault();
-		public Component GetComponent(Type type) => components.FirstOrDefault(type.IsInstanceOfType);
-		public Component GetComponent(string type) => components.FirstOrDefault(c => c.GetType().Name == type);
 
 		/// <summary>Calls METHOD on every script of this object that has it.</summary>
 		public void SendMessage(string method, object value = null)
@@ -108,8 +106,6 @@ namespace UnityEngine
 		public Transform transform => gameObject.transform;
 		public string tag => gameObject.tag;
 		public T GetComponent<T>() => gameObject.GetComponent<T>();
-		public Component GetComponent(Type type) => gameObject.GetComponent(type);
-		public Component GetComponent(string type) => gameObject.GetComponent(type);
 	}
 
 	public class Behaviour : Component
