@@ -38,7 +38,7 @@ public class JobTests : IDisposable
 	}
 
 	[Fact]
-	public void J1_IntroShowsLogoThenLoadingThenOpensMenuAt13s()
+	public void IntroShowsLogoThenLoadingThenOpensMenuAt13s()
 	{
 		Game.Start();
 		Run("wait 2.9");
@@ -55,7 +55,7 @@ public class JobTests : IDisposable
 	}
 
 	[Fact]
-	public void J9_RiderIsPushedThenRidesAndTurnsUnderTouches()
+	public void RiderIsPushedThenRidesAndTurnsUnderTouches()
 	{
 		var rider = Ride();
 		var body = Get<Rigidbody>("cycle1");
@@ -90,7 +90,7 @@ public class JobTests : IDisposable
 	static readonly string[] stunts = { "cyclone", "newhand", "backanim", "setstand", "wheely" };
 
 	[Fact]
-	public void J10_StuntInTheAirScoresUntilLandingThenFalls()
+	public void StuntInTheAirScoresUntilLandingThenFalls()
 	{
 		var rider = Ride();
 		Run("send cycle1 OnCollisionExit m2", "touch began stunt", "wait 1");
@@ -121,7 +121,7 @@ public class JobTests : IDisposable
 	}
 
 	[Fact]
-	public void J11_BoosterShowsFrom1000PointsAndCostsThem()
+	public void BoosterShowsFrom1000PointsAndCostsThem()
 	{
 		var rider = Ride();
 		Run("send cycle1 OnCollisionExit m2", "touch began stunt", "wait 0.9");
@@ -143,7 +143,7 @@ public class JobTests : IDisposable
 	}
 
 	[Fact]
-	public void J12_BeatenHighScoreIsSavedAndShownAtTheNextStartAndRun()
+	public void BeatenHighScoreIsSavedAndShownAtTheNextStartAndRun()
 	{
 		Ride();
 		Run("send cycle1 OnCollisionExit m2", "touch began stunt", "wait 1.02", "send cycle1 OnCollisionStay m2");
@@ -162,7 +162,7 @@ public class JobTests : IDisposable
 	}
 
 	[Fact]
-	public void J13_RidersPauseMenuStopsTimeAndSetsVolume()
+	public void RidersPauseMenuStopsTimeAndSetsVolume()
 	{
 		var rider = Ride();
 		Run("click 1210 70", "wait 1");
@@ -191,7 +191,7 @@ public class JobTests : IDisposable
 	}
 
 	[Fact]
-	public void J14_TooLongInTheAirReloadsTheLevel()
+	public void TooLongInTheAirReloadsTheLevel()
 	{
 		Ride("level 3");
 		Run("send cycle1 OnCollisionExit m2", "wait 39.9");
@@ -203,7 +203,7 @@ public class JobTests : IDisposable
 	}
 
 	[Fact]
-	public void J2_MenuPlayOpensLevelSelectAndQuitEnds()
+	public void MenuPlayOpensLevelSelectAndQuitEnds()
 	{
 		Engine.Load("menuscene1");
 		Run("tap play");
@@ -214,7 +214,7 @@ public class JobTests : IDisposable
 	}
 
 	[Fact]
-	public void J3_MenuListsResolutionsAndSetsTheFirstFullScreen()
+	public void MenuListsResolutionsAndSetsTheFirstFullScreen()
 	{
 		Engine.Load("menuscene1");
 		Run("wait 0.02");
@@ -223,7 +223,7 @@ public class JobTests : IDisposable
 	}
 
 	[Fact]
-	public void J4_MenuCameraCirclesTheBike()
+	public void MenuCameraCirclesTheBike()
 	{
 		Engine.Load("menuscene1");
 		Run("wait 0.02");
@@ -246,7 +246,7 @@ public class JobTests : IDisposable
 	}
 
 	[Fact]
-	public void J5_LevelPagesLoadTheirLevels()
+	public void LevelPagesLoadTheirLevels()
 	{
 		Pages("click 640 360");
 		Assert.Equal("level 2", Application.loadedLevelName);
@@ -270,7 +270,7 @@ public class JobTests : IDisposable
 	}
 
 	[Fact]
-	public void J18_PauseMenuStopsTimeAndSetsVolume()
+	public void PauseMenuStopsTimeAndSetsVolume()
 	{
 		Screen.SetResolution(1280, 800, true);
 		Engine.Load("levelnextload3");
@@ -301,7 +301,7 @@ public class JobTests : IDisposable
 		Array.FindAll(names, n => Get<T>(n).enabled).SingleOrDefault();
 
 	[Fact]
-	public void J6_CountdownThenGoWakesRiderAndEnemies()
+	public void CountdownThenGoWakesRiderAndEnemies()
 	{
 		Engine.Load("level 1");
 		string[] countdown = { "start3", "start2", "start1", "startgo" };
@@ -323,7 +323,7 @@ public class JobTests : IDisposable
 	}
 
 	[Fact]
-	public void J7_MessagesFollowOneAnother()
+	public void MessagesFollowOneAnother()
 	{
 		Engine.Load("level 1");
 		string[] texts = { "enjoy", "tough", "next" };
@@ -342,7 +342,7 @@ public class JobTests : IDisposable
 	}
 
 	[Fact]
-	public void J8_EnemiesFollowTheRider()
+	public void EnemiesFollowTheRider()
 	{
 		Ride();
 		GameObject.Find("cycle1").transform.position = new Vector3(3, 0, 40);
@@ -355,7 +355,7 @@ public class JobTests : IDisposable
 	}
 
 	[Fact]
-	public void J15_FinishLoadsTheNextStageOnlyForTheRider()
+	public void FinishLoadsTheNextStageOnlyForTheRider()
 	{
 		Ride();
 		Run("send finish OnTriggerEnter e1");
@@ -365,7 +365,7 @@ public class JobTests : IDisposable
 	}
 
 	[Fact]
-	public void J16_RespawnPointsMoveOnlyWhenThePlayerLeaves()
+	public void RespawnPointsMoveOnlyWhenThePlayerLeaves()
 	{
 		Ride();
 		foreach (var point in new[] { "respawn1", "respawn2" })
@@ -379,7 +379,7 @@ public class JobTests : IDisposable
 	}
 
 	[Fact]
-	public void J17_NextLevelIsPickedAfter14s()
+	public void NextLevelIsPickedAfter14s()
 	{
 		Engine.Load("levelnextload3");
 		Run("wait 13.9");
