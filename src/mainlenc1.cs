@@ -10,7 +10,6 @@ public class mainlenc1 : MonoBehaviour
 		// Waits 13 seconds, then loads the main menu scene.
 		yield return new WaitForSeconds(13f);
 		Application.LoadLevel("menuscene1");
-		yield break;
 	}
 	
 	public void Update()

@@ -18,7 +18,6 @@ public class nexcodmenud : MonoBehaviour
 		cybevik.SetActive(false);
 		yield return new WaitForSeconds(10f);
 		Application.LoadLevel("menuscene1");
-		yield break;
 	}
 	
 }

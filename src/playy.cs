@@ -4,8 +4,6 @@ using UnityEngine;
 [Serializable]
 public class playy : MonoBehaviour
 {
-    public playy() { }
-
     /// <summary>
     /// Fires only if this object has a Collider; loads scene by name.
     /// </summary>
