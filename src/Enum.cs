@@ -1,5 +1,5 @@
 /// <summary>
-/// Shared enums used by other scripts; order sets the underlying values.
+/// Control and constraint states; no script here uses them, and their order sets the underlying values.
 /// </summary>
 public enum ConstraintAxis
 {
